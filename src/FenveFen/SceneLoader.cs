@@ -118,7 +118,10 @@ namespace FenveFen{
                 {
                     adPos = SceneLoaderSettings.small_banner_override[target_scene];
                 }
+                ManagerGoogle.Instance.RepositionSmallBanner(adPos);
+                ManagerGoogle.Instance.ShowSmallBanner1();
             }
+            else ManagerGoogle.Instance.HideSmallBanner1();
         }
 
         void CompleteTransition()
