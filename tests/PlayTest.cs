@@ -20,10 +20,12 @@ public abstract class PlayTest : IDisposable
     public void Dispose() => Console.SetOut(console);
 
     /// <summary>Runs the typed commands and returns what they printed.</summary>
-    protected string Play(params string[] commands)
+    protected string Play(params string[] commands) => Printed(() => { foreach (string command in commands) Host.Command(command); });
+
+    protected string Printed(Action act)
     {
         int from = output.GetStringBuilder().Length;
-        foreach (string command in commands) Host.Command(command);
+        act();
         return output.ToString().Substring(from);
     }
 

@@ -101,6 +101,7 @@ namespace UnityEngine
             Random.InitState(0);
             PlayerPrefs.DeleteAll();
             Application.platform = RuntimePlatform.Android;
+            Screen.sleepTimeout = SleepTimeout.SystemSetting;
             SceneManager.sceneLoaded = null;
             AdmobAdLib.AdmobManager.Reset();
             ObtavelPushService.news = false;
