@@ -65,7 +65,7 @@ namespace UnityEngine
 
     public struct Bounds
     {
-        public Vector3 center, size;
+        public Vector3 size;
         public Vector3 extents => size * 0.5f;
     }
 

@@ -110,7 +110,6 @@ namespace UnityEngine
     {
         public readonly string url, error;
         public readonly byte[] bytes;
-        public bool isDone => true;
 
         public WWW(string url)
         {
