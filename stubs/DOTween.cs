@@ -39,15 +39,13 @@ namespace DG.Tweening
 
         static IEnumerator Fade(Image target, float endValue, float duration, Tweener tween)
         {
-            float start = target.color.a;
-            for (float t = 0; t < duration; )
+            float start = target.color.a, t = 0;
+            do
             {
                 yield return null;
                 t += Time.deltaTime;
                 target.color.a = Mathf.Lerp(start, endValue, t / duration);
-            }
-            if (duration <= 0) yield return null;
-            target.color.a = endValue;
+            } while (t < duration);
             tween.onComplete?.Invoke();
         }
     }

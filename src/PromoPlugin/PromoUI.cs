@@ -56,7 +56,7 @@ namespace PromoPlugin
         protected virtual void RefreshUI()
         {
             foreach (PromoButton button in GetComponentsInChildren<PromoButton>())
-                if (button.GetIndex() >= 0 && button.GetIndex() < items_order.Length)
+                if (button.GetIndex() >= 0)
                     button.Init(items[items_order[button.GetIndex()]], button.GetIndex());
         }
     }
