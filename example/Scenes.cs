@@ -50,8 +50,6 @@ public static partial class Host
         var scene_loader = loader.AddComponent<SceneLoader>();
         scene_loader.fadeScreen = fade;
         scene_loader.splash_scenes.Add(Scenes.OBTAVEL_Splash);
-        // Two one-second fades and a load must fit in the splash, or the switch to the menu is dropped.
-        scene_loader.splash_duration = 3;
         loader.AddComponent<Initialiser>().dont_sleep = true;
         Obj("KeyListener").AddComponent<KeyListener>();
         Obj("ScreenShotTaker").AddComponent<ScreenShotTaker>();

@@ -34,6 +34,7 @@ public class C_ItemScale : MonoBehaviour
     {
         if (m_SetOnMaket)
         { return null; }
+        StopCoroutine("BackItem");
         // While dragged the piece is shown at scale 1 and held at z = -5; f_Move keeps that z.
         transform.localScale = Vector3.one;
         transform.position = new Vector3(transform.position.x, transform.position.y, -5);

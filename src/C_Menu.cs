@@ -55,7 +55,7 @@ public class C_Menu : MonoBehaviour {
 				if (Physics.Raycast(ray, out m_RayCast, 500))
 				{
 
-					if (m_RayCast.collider.CompareTag ("ButtonPlay"))
+					if (m_isMenu && m_RayCast.collider.CompareTag ("ButtonPlay"))
 					{
 						GoogleAnalytics.Instance.LogScreen("game");
 						reclamapanel.position = new Vector3 (-0.818f, -0.84f, 0);

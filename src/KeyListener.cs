@@ -5,9 +5,15 @@ public class KeyListener : MonoBehaviour {
     public static event Callback OnKeyPressed;
 
     public KeyCode[] keys_to_check = { KeyCode.Escape, KeyCode.F12 };
+    static KeyListener instance;
 	
 	void Awake () {
-        DontDestroyOnLoad(this);
+        if (!instance)
+        {
+            instance = this;
+            DontDestroyOnLoad(this);
+        }
+        else Destroy(gameObject);
 	}
 	
 	void Update () {

@@ -24,6 +24,7 @@ public class ManagerGoogle : MonoBehaviour
             Instance = this;
             DontDestroyOnLoad(this);
         }
+        else Destroy(gameObject);
     }
 
     public void OnEnable()

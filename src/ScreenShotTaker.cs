@@ -7,10 +7,16 @@ public class ScreenShotTaker : MonoBehaviour
 
     [Header("Use F12 to save screenshot in Assets folder")]
     public int ScreenshotSize = 2;
+    static ScreenShotTaker instance;
 
     void Awake()
     {
-        DontDestroyOnLoad(gameObject);
+        if (!instance)
+        {
+            instance = this;
+            DontDestroyOnLoad(gameObject);
+        }
+        else Destroy(gameObject);
     }
 
     void Start()

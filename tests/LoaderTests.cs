@@ -96,6 +96,15 @@ public class LoaderTests : PlayTest
     }
 
     [Fact]
+    public void Loading_InitScene_again_keeps_one_of_each_kept_object()
+    {
+        ToMenu();
+        Switch(Scenes.InitScene);
+        Assert.All(new[] { "SceneLoader", "ManagerGoogle", "KeyListener", "ScreenShotTaker", "PromoModule" },
+            name => Assert.Single(Engine.All, o => o.name == name));
+    }
+
+    [Fact]
     public void Interstitials_show_where_allowed_and_40_seconds_apart()
     {
         ToMenu(news: true);

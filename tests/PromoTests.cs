@@ -99,6 +99,10 @@ public class PromoTests : PlayTest
     {
         ToMenu();
         Assert.Equal("[url] market://search?q=pub:Example+Studio", Play("press Publisher").Trim());
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Assert.Equal("[url] itms-apps://itunes.apple.com/developer/Example+Studio", Play("press Publisher").Trim());
+        Application.platform = RuntimePlatform.WP8Player;
+        Assert.Equal("[url] ms-windows-store:search?publisher=Example+Studio", Play("press Publisher").Trim());
     }
 
     [Theory]

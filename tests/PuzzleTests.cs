@@ -139,8 +139,8 @@ public class PuzzleTests : PlayTest
         Vector3 target = Camera.main.WorldToScreenPoint(piece.mh_Point.position);
         float unit = Screen.height / 10f;
         Assert.Contains("WrongDrop", Play($"drag {piece.name} {target.x + 0.81f * unit} {target.y}"));
-        Play("wait 1");
-        Assert.Contains("RightDrop", Play($"drag {piece.name} {target.x} {target.y - 0.79f * unit}"));
+        Assert.Contains("RightDrop", Play($"drag {piece.name} {target.x} {target.y - 0.79f * unit}", "wait 1"));
+        Assert.Equal(piece.mh_Point.position, piece.transform.position);
     }
 
     [Fact]

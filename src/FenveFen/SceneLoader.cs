@@ -37,7 +37,7 @@ namespace FenveFen{
 
         void Awake () {
 
-            // Only the first instance is registered and kept across scene loads.
+            // Only the first instance is registered and kept across scene loads; a later copy is destroyed.
             if (!Instance)
             {
                 Instance = this;
@@ -50,6 +50,7 @@ namespace FenveFen{
                 if (transition_method == TransitionMethod.Default)
                     transition_method = TransitionMethod.Tween;
             }
+            else Destroy(gameObject);
         }
 
         void OnEnable()
@@ -179,13 +180,13 @@ namespace FenveFen{
 
         IEnumerator SplashSequence()
         {
-            // A switch made while the previous transition runs is dropped. With Tween,
-            // splash_duration must exceed two fades plus load time, e.g. more than 2 s when
-            // transition_duration is 1 s.
+            // A switch made while the previous transition runs is dropped, so each next switch
+            // waits for it to end.
             for (int i = 0; i < splash_scenes.Count; i++)
             {
                 SwitchToScene(splash_scenes[i], TransitionMethod.Default);
                 yield return new WaitForSeconds(splash_duration);
+                while (IsLoadingLevel()) yield return null;
             }
 
             // After the splashes, the push scene is shown when news is available, otherwise

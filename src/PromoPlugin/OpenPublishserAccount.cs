@@ -10,13 +10,20 @@ namespace PromoPlugin
 
         public void Action()
         {
-            // Opens the publisher's page using the Android store search URL on every platform.
+            // Opens the publisher's page in the store of the current platform; Android's is the default.
             string publisher = PromoModule.GetPublisher();
             Application.OpenURL(GetURL(publisher));
         }
 
         string GetURL(string acc_alias)
         {
+            switch (ServiceUtils.GetPlatform())
+            {
+            case ServiceUtils.Platform.IPhonePlayer:
+                return ios_market_url + acc_alias;
+            case ServiceUtils.Platform.WP8Player:
+                return wp_market_url + acc_alias;
+            }
                 return android_market_url + acc_alias;
         }
 	}

@@ -123,7 +123,7 @@ namespace PromoPlugin
                 int dir = (int)Mathf.Sign(saved_speed);                
                 // With one item or one icon, head and tail keep the same index and only move in
                 // the direction of travel.
-                bool one_is_small = total > 1 && items_order.Length > 1;
+                bool one_is_small = items_order.Length > 1;
                 if (head != tail || (one_is_small && dir < 0)) head = FixIndex(head + dir);
                 if (head != tail || (one_is_small && dir > 0)) tail = FixIndex(tail + dir);
                 // Items moving forward get the new tail entry; items moving backward get the new

@@ -26,6 +26,7 @@ namespace PromoPlugin
                 instance = this;
                 DontDestroyOnLoad(gameObject);
             }
+            else Destroy(gameObject);
         }
 
         void Start()

@@ -22,6 +22,7 @@ namespace UnityEngine
     {
         internal IEnumerator routine;
         internal MonoBehaviour owner;
+        internal string method;
         internal bool done, atEndOfFrame;
         internal float wakeTime;
         internal int yieldFrame;
@@ -52,6 +53,7 @@ namespace UnityEngine
 
         internal void Enable()
         {
+            if (destroyed) return;
             if (!awoken) { awoken = true; Call("Awake"); }
             if (gameObject.activeInHierarchy) Call("OnEnable");
         }
@@ -76,7 +78,14 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            return StartCoroutine((IEnumerator)m.Invoke(this, null));
+            Coroutine co = StartCoroutine((IEnumerator)m.Invoke(this, null));
+            co.method = methodName;
+            return co;
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine c in Engine.coroutines.Where(c => c.owner == this && c.method == methodName)) c.done = true;
         }
     }
 

@@ -16,6 +16,9 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) => o is not null && !o.destroyed;
 
+        /// <summary>Destroys the object at once, where Unity waits for the end of the frame.</summary>
+        public static void Destroy(GameObject obj) => Engine.Destroy(obj);
+
         public static void DontDestroyOnLoad(Object target)
         {
             Transform t = target is GameObject go ? go.transform : ((Component)target).transform;
