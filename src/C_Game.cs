@@ -75,7 +75,7 @@ public class C_Game : MonoBehaviour
                 // Keeps the last three finished scenes; adding a fourth drops the oldest, and
                 // NextLocation rerolls any scene in this list.
                 ml_lastlocas.Add(mc_location);
-                if (ml_lastlocas.ToArray().Length == 4)
+                if (ml_lastlocas.Count == 4)
                 { ml_lastlocas.RemoveAt(0); }
 
 
@@ -141,7 +141,7 @@ public class C_Game : MonoBehaviour
         {
             flag = false;
             level = Random.Range(0, 30);
-            for(int i=0; i<ml_lastlocas.ToArray().Length; i++)
+            for(int i=0; i<ml_lastlocas.Count; i++)
             {
                 if(ml_lastlocas[i]==ml_locations[level])
                 {

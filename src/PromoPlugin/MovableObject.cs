@@ -67,7 +67,7 @@ namespace PromoPlugin
 
         void SetObjInitialPosition()
         {
-            Vector2 obj_pos = (Vector2)obj.position;
+            Vector2 obj_pos = obj.position;
             if (direction == Directions.Horizontal)
                 obj_pos.x = GetObjRightPos();
             else obj_pos.y = GetObjTopPos();
