@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class MoveBanner : MonoBehaviour
 {
-    public MoveBanner()
-    {
-    }
     /// <summary>
     /// Moves the small AdMob banner to the top centre.
     /// </summary>
